@@ -93,8 +93,10 @@ namespace UnityEngine
 		public void Rotate(Vector3 eulers)
 		{
 			var a = localEulerAngles + eulers;
-			localEulerAngles = new Vector3((a.x % 360 + 360) % 360, (a.y % 360 + 360) % 360, (a.z % 360 + 360) % 360);
+			localEulerAngles = new Vector3(Wrap(a.x), Wrap(a.y), Wrap(a.z));
 		}
+
+		static float Wrap(float angle) => (angle % 360 + 360) % 360;
 	}
 
 	public class Rigidbody : Component
