@@ -121,7 +121,8 @@ public class GameTests
 		Start(Fast, "frames 5");
 		Find("Coin").transform.localEulerAngles = new Vector3(0, 0, 0);
 		Run("click 400 100");
-		Assert.Equal(Find("Coin").GetComponent<Rigidbody>().velocity.magnitude, Find("Coin").GetComponent<Rigidbody>().velocity.z, 3);
+		velocity = Find("Coin").GetComponent<Rigidbody>().velocity;
+		Assert.Equal(velocity.magnitude, velocity.z, 3);
 	}
 
 	[Theory]
