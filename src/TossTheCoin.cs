@@ -104,7 +104,7 @@ public class TossTheCoin : MonoBehaviour
 			// imFlying.
 			rigidbody.transform.Rotate(Vector3.left * Time.deltaTime * 560);
 		}
-		else if(Input.GetButtonDown("Fire1"))
+		else if(showQuit == 0 && Input.GetButtonDown("Fire1"))
         {
 			// testing boundary
    			if(Input.mousePosition.y > 130 * NormaliseSize() || (Input.touchCount > 0 && Input.touches[0].position.y > 130 * NormaliseSize()))

@@ -171,7 +171,7 @@ public class GameTests
 		Assert.Contains("\"Quit/Reset?\" arial50s", output);
 		Assert.Contains("\"Cancel\" arial40s", output);
 		Assert.Equal(0, Time.timeScale);
-		Run("click 400 410");
+		Assert.DoesNotContain("sound toss", Run("click 400 410"));
 		Assert.Equal(1, Time.timeScale);
 		Assert.DoesNotContain("Quit/Reset?", Run("frames 1"));
 		Run("esc");
