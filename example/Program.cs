@@ -35,14 +35,16 @@ public static class Program
 		Screen.width = 800;
 		Screen.height = 600;
 		foreach (var arg in args.Select(a => a.Split('=', 2)))
-		{
-			var size = arg[1].Split('x');
-			var field = typeof(SplashScreen).GetField(arg[0]);
 			if (arg[0] == "screen")
+			{
+				var size = arg[1].Split('x');
 				(Screen.width, Screen.height) = (int.Parse(size[0]), int.Parse(size[1]));
+			}
 			else
+			{
+				var field = typeof(SplashScreen).GetField(arg[0]);
 				field.SetValue(splash, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, arg[1]) : Convert.ChangeType(arg[1], field.FieldType));
-		}
+			}
 	}
 
 	static void CoinToss()
