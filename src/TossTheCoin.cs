@@ -259,36 +259,36 @@ public class TossTheCoin : MonoBehaviour
 		
 		if(showQuit == 1)
 		{
-			GUIStyle ua = new GUIStyle();
-			GUIStyle ub = new GUIStyle();
-			ua.font = Resources.Load("arial50s", typeof(Font)) as Font;
-			ua.fontSize = 50;
-			ua.normal.textColor = Color.yellow;
-			ub.font = Resources.Load("arial40s", typeof(Font)) as Font;
-			ub.fontSize = 40;
-			ub.normal.textColor = Color.white;	
+			GUIStyle titleStyle = new GUIStyle();
+			GUIStyle buttonStyle = new GUIStyle();
+			titleStyle.font = Resources.Load("arial50s", typeof(Font)) as Font;
+			titleStyle.fontSize = 50;
+			titleStyle.normal.textColor = Color.yellow;
+			buttonStyle.font = Resources.Load("arial40s", typeof(Font)) as Font;
+			buttonStyle.fontSize = 40;
+			buttonStyle.normal.textColor = Color.white;	
 			GUI.Box(new Rect(0, 0, Screen.width, Screen.height), "");
-			GUI.Label(new Rect( (Screen.width/2)-125, (Screen.height/2)-175, 425, 65 ), "Quit/Reset?", ua);
+			GUI.Label(new Rect( (Screen.width/2)-125, (Screen.height/2)-175, 425, 65 ), "Quit/Reset?", titleStyle);
 			
 			if( GUI.Button(new Rect( (Screen.width/2)-100, (Screen.height/2)-80, 200, 60 ), "") )
 			{
 				Time.timeScale = 1;
 				Application.Quit();
 			}
-			GUI.Label(new Rect( (Screen.width/2)-40, (Screen.height/2)-75, 135, 60 ), "Quit", ub);
+			GUI.Label(new Rect( (Screen.width/2)-40, (Screen.height/2)-75, 135, 60 ), "Quit", buttonStyle);
 			if( GUI.Button(new Rect( (Screen.width/2)-100, (Screen.height/2), 200, 60 ), "") )
 			{
 				Time.timeScale = 1;
 				showQuit = 0;
 				Application.LoadLevel("CoinToss");
 			}
-			GUI.Label(new Rect( (Screen.width/2)-55, (Screen.height/2)+5, 135, 60 ), "Reset", ub);
+			GUI.Label(new Rect( (Screen.width/2)-55, (Screen.height/2)+5, 135, 60 ), "Reset", buttonStyle);
 			if( GUI.Button(new Rect( (Screen.width/2)-100, (Screen.height/2)+80, 200, 60 ), "") )
 			{
 				Time.timeScale = 1;
 				showQuit = 0;
 			}
-			GUI.Label(new Rect( (Screen.width/2)-60, (Screen.height/2)+85, 135, 60 ), "Cancel", ub);
+			GUI.Label(new Rect( (Screen.width/2)-60, (Screen.height/2)+85, 135, 60 ), "Cancel", buttonStyle);
 		}
 	}
 
