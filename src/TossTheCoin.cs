@@ -74,11 +74,11 @@ public class TossTheCoin : MonoBehaviour
 			}
 			else
 			{
-				Vector3 pos1 = GameObject.Find("HEADS").transform.localScale;
+				Vector3 scale = GameObject.Find("HEADS").transform.localScale;
 				// Grows the label's z scale by 0.02 per frame from 0, reaching 1 after about 50
 				// frames.
-				pos1.z += 0.02f;
-				GameObject.Find("HEADS").transform.localScale = pos1;
+				scale.z += 0.02f;
+				GameObject.Find("HEADS").transform.localScale = scale;
 			}
 		}
 		else if(tails)
@@ -92,9 +92,9 @@ public class TossTheCoin : MonoBehaviour
 			}
 			else
 			{
-				Vector3 pos1 = GameObject.Find("tails").transform.localScale;
-				pos1.z += 0.02f;
-				GameObject.Find("tails").transform.localScale = pos1;
+				Vector3 scale = GameObject.Find("tails").transform.localScale;
+				scale.z += 0.02f;
+				GameObject.Find("tails").transform.localScale = scale;
 			}
 		}
 		
