@@ -126,10 +126,9 @@ public class TossTheCoin : MonoBehaviour
 		audio.Play();
 		somethingtocheck = true;
 		firstrun = false;
-		Vector3 vect = getDirection();
 		// Speed is 300 * r / 80 with r in [1, 10), giving 3.75 up to just under 37.5 units per
 		// second.
-		rigidbody.velocity = ( ( 300 * GetRandomDistance() ) * (vect.normalized) )/80;
+		rigidbody.velocity = ( ( 300 * GetRandomDistance() ) * (getDirection().normalized) )/80;
 		StartCoroutine(waittofly(0f));
 	}
 	
@@ -150,8 +149,7 @@ public class TossTheCoin : MonoBehaviour
 	
 	private float GetRandomDistance()
 	{
-		float rand = Random.Range(1f, 10f);
-		return rand;
+		return Random.Range(1f, 10f);
 	}
 
    	void OnCollisionEnter(Collision collision)
